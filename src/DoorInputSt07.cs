@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+
+public class DoorInputSt07 : MonoBehaviour
+{
+    [SerializeField]
+    private UnityEvent okevent;
+
+    /// <summary>ボタンのリスト</summary>
+    public List<SpriteController> btns;
+    /// <summary>ボタンのコライダー</summary>
+    public List<Collider> btncols;
+    /// <summary>押下リスト</summary>
+    private List<int> pushes;
+    /// <summary>解答リスト</summary>
+    private List<int> answers;
+    /// <summary>クリアかどうか</summary>
+    private bool isclear;
+
+    /// <summary>
+    /// One counter per button, all starting at 0. Seven entries, so btns needs seven elements and
+    /// num runs 0 to 6.
+    /// </summary>
+    public DoorInputSt07()
+    {
+        //入力リストの作成
+        List<int> list1 = new List<int>
+        {
+            0,0,0,0,0,0,0
+        };
+        pushes = list1;
+
+        //回答リストの作成
+        List<int> list = new List<int>
+        {
+            4,4,6,0,2,8,2
+        };
+        // Each answers[i] must be below btns[i].sprite.Count, or the lists can never match.
+        answers = list;
+    }
+
+    /// <summary>
+    /// ボタンタップ時の処理
+    /// </summary>
+    /// <param name="num"></param>
+    public void OnBtn(int num)
+    {
+        AudioController.Play("inputbtn");
+        // The counter wraps around. With 10 sprites, 9 steps to 10, which is reset to 0.
+        pushes[num]++;
+
+        //最後まで入力していった場合
+        if (pushes[num] == btns[num].sprite.Count)
+        {
+            pushes[num] = 0;
+        }
+        btns[num].ChangeNum(pushes[num]);
+
+        BtnCheck();
+    }
+
+    /// <summary>
+    /// ボタンの解答チェック
+    /// </summary>
+    private void BtnCheck()
+    {
+        // isclear makes sure okevent and the key sound fire only once, and the colliders are
+        // turned off at the same moment.
+        if (!isclear)
+        {
+            //答えとリストが一致した場合
+            if (MyExtention.ListEqual(pushes, answers))
+            {
+                AudioController.Play("keyopen");
+
+                isclear = true;
+                for (int i = 0; i < btncols.Count; i++)
+                {
+                    btncols[i].enabled = false;
+                }
+                okevent.Invoke();
+            }
+        }
+    }
+}
