@@ -207,7 +207,7 @@ public class Manager05 : GameManager
     {
         ItemGet("item_5_service");
         st05up.itemservice.SetActive(false);
-        UpscreenShow("item_5_service", "upsceen");
+        UpscreenShow("item_5_service", "upscreen");
         TextShow("アイテムゲット時St05", 4);
     }
 
