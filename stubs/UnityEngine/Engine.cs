@@ -16,7 +16,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> routines = new List<Coroutine>();
 
         /// <summary>Seconds of engine time since the run began.</summary>
-        public static float time { get; private set; }
+        internal static float time { get; private set; }
 
         /// <summary>Drops the scene that was open, its objects and coroutines, and opens an empty one.</summary>
         public static void Open(string scene)
