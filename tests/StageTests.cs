@@ -10,7 +10,7 @@ public class StageTests
 {
     private static string Play(string taps) => Host.Play(new StringReader(taps.Replace(" | ", "\n")));
 
-    private static string Text => Host.Manager == null ? null : (string)Host.Get("ui.text.text");
+    private static string Text => (string)Host.Get("ui.text.text");
 
     [Fact]
     public void St01_BottleDresserBrushAndKeyOpenTheDoor()
@@ -71,10 +71,11 @@ public class StageTests
         Assert.Equal("ステージ05セリフ 10", Text);
         Play("ItemSelect item_5_cushion | OnUpSofa | BackBtnAction | OnUpSofa" + Dials("SofaInputSt05", 4, 5, 7, 6, 3, 1, 2)
             + " | BackBtnAction | wait 1 | OnItemScoop | BackBtnAction | ItemSelect item_5_scoop | OnGardenSand 2 | OnGardenSand 2");
+        TextWriter console = System.Console.Out;
         var output = new StringWriter();
         System.Console.SetOut(output);
         Play("OnItemService");
-        System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+        System.Console.SetOut(console);
         Assert.Contains("sound: upscreen", output.ToString());
         Assert.Equal("St06", Play("BackBtnAction | OnItemWrench | BackBtnAction | ItemSelect item_5_wrench | OnDoorUp | wait 1.6 | OnDoorUp"
             + Dials("DoorInputSt05", 0, 1, 2, 3) + " | BackBtnAction | wait 1.5"));
