@@ -134,12 +134,22 @@ public static class Host
     private static void Show(Action work)
     {
         string[] before = State();
+        Collider[] colliders = UnityEngine.Object.FindObjectsOfType<Collider>();
+        bool[] enabled = Array.ConvertAll(colliders, c => c.enabled);
         work();
         string[] after = State();
         string[] labels = { "scene", "text", "up", "items" };
         for (int i = 1; i < labels.Length; i++)
         {
             if (after[0] == before[0] && after[i] != before[i]) Console.WriteLine(labels[i] + ": " + after[i]);
+        }
+        if (after[0] == before[0])
+        {
+            foreach (bool on in new[] { false, true })
+            {
+                string[] turned = colliders.Where((c, i) => enabled[i] != on && c.enabled == on).Select(c => c.name).ToArray();
+                if (turned.Length > 0) Console.WriteLine((on ? "on: " : "off: ") + string.Join(" ", turned));
+            }
         }
         if (AudioController.started.Count > 0) Console.WriteLine("sound: " + string.Join(" ", AudioController.started));
         AudioController.started.Clear();

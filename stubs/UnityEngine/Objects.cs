@@ -16,6 +16,9 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
         public static Object FindObjectOfType(Type type) => Engine.components.Find(type.IsInstanceOfType);
+
+        /// <summary>Every live object of type T in the scene, in the order they were added.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.components.FindAll(c => c is T).ConvertAll(c => (T)(Object)c).ToArray();
     }
 
     public sealed class GameObject : Object
