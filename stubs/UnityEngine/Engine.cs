@@ -30,7 +30,7 @@ namespace UnityEngine
         /// <summary>Awake on every component of the scene, then Start (run as a coroutine where it yields).</summary>
         public static void Boot()
         {
-            List<MonoBehaviour> scene = Behaviours();
+            MonoBehaviour[] scene = Object.FindObjectsOfType<MonoBehaviour>();
             foreach (MonoBehaviour b in scene) Send(b, "Awake");
             foreach (MonoBehaviour b in scene)
             {
@@ -42,7 +42,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             time += deltaTime;
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (b.enabled && b.gameObject.activeSelf) Send(b, "Update");
             }
@@ -72,8 +72,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        private static List<MonoBehaviour> Behaviours() => components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c);
 
         private static object Send(MonoBehaviour target, string message) => Method(target.GetType(), message)?.Invoke(target, null);
     }
