@@ -139,12 +139,12 @@ public static class Host
         work();
         string[] after = State();
         string[] labels = { "scene", "text", "up", "items" };
-        for (int i = 1; i < labels.Length; i++)
-        {
-            if (after[0] == before[0] && after[i] != before[i]) Console.WriteLine(labels[i] + ": " + after[i]);
-        }
         if (after[0] == before[0])
         {
+            for (int i = 1; i < labels.Length; i++)
+            {
+                if (after[i] != before[i]) Console.WriteLine(labels[i] + ": " + after[i]);
+            }
             foreach (bool on in new[] { false, true })
             {
                 string[] turned = colliders.Where((c, i) => enabled[i] != on && c.enabled == on).Select(c => c.name).ToArray();
