@@ -25,19 +25,17 @@ public class DoorInputSt07 : MonoBehaviour
     public DoorInputSt07()
     {
         //入力リストの作成
-        List<int> list1 = new List<int>
+        pushes = new List<int>
         {
             0,0,0,0,0,0,0
         };
-        pushes = list1;
 
         //回答リストの作成
-        List<int> list = new List<int>
+        // Each answers[i] must be below btns[i].sprite.Count, or the lists can never match.
+        answers = new List<int>
         {
             4,4,6,0,2,8,2
         };
-        // Each answers[i] must be below btns[i].sprite.Count, or the lists can never match.
-        answers = list;
     }
 
     /// <summary>

@@ -68,7 +68,7 @@ public class Manager02 : GameManager
 		yield return StartCoroutine(base.Start());
 		ui.tool.action.obj.SetActive(true);
 		ui.tool.move.obj.SetActive(true);
-		yield return new WaitForSeconds(1 * 0.01f);
+		yield return new WaitForSeconds(0.01f);
 		UpscreenShow("Up_Text", "upscreen", false);
 		TextShow("ステージ02セリフ", 0, true);
 		AudioController.PlayMusic("bgm");

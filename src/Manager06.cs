@@ -44,13 +44,12 @@ public class Manager06 : GameManager
         artpushes = new List<int>();
 
         //回答リストの作成
-        List<int> list = new List<int>
+        // An ordered sequence of indices into st06up.arts, so arts needs at least five entries.
+        // Indices may repeat, as 2 does. With six entries, the check runs after the sixth tap.
+        answers = new List<int>
         {
             2,4,1,0,3,2
         };
-        // An ordered sequence of indices into st06up.arts, so arts needs at least five entries.
-        // Indices may repeat, as 2 does. With six entries, the check runs after the sixth tap.
-        answers = list;
     }
 
     /// <summary>

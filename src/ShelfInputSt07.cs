@@ -25,19 +25,17 @@ public class ShelfInputSt07 : MonoBehaviour
     public ShelfInputSt07()
     {
         //入力リストの作成
-        List<int> list1 = new List<int>
+        pushes = new List<int>
         {
             0,0,0
         };
-        pushes = list1;
 
         //回答リストの作成
-        List<int> list = new List<int>
+        // Each answers[i] must be below btns[i].sprite.Count, or the lists can never match.
+        answers = new List<int>
         {
             4,4,7
         };
-        // Each answers[i] must be below btns[i].sprite.Count, or the lists can never match.
-        answers = list;
     }
 
     /// <summary>
