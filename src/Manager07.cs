@@ -120,7 +120,7 @@ public class Manager07 : GameManager
     /// <summary>
     /// テキストボタン処理
     /// </summary>
-    /// <param name="text_gimmic">才ブジェクトのテキスト</param>
+    /// <param name="text_gimmic">オブジェクトのテキスト</param>
     public override void TapBtnAction(string text_gimmic = "")
     {
         base.TapBtnAction(text_gimmic);
